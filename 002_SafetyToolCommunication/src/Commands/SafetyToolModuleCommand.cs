@@ -1,0 +1,26 @@
+namespace SafetyTool.Communication.Commands
+{
+    using SafetyTool.BaseUnits.DataTypes;
+    using System.Diagnostics;
+    using System.Diagnostics.CodeAnalysis;
+
+    /// <summary>
+    /// Represents a general command of the safety module.
+    /// </summary>
+    /// <seealso cref="ICommand" />
+    [DebuggerDisplay("{" + nameof(Value) + "}")]
+    public abstract class SafetyToolModuleCommand : ICommand
+    {
+        public abstract CmdEnum Value { get; }
+
+        /// <summary>
+        /// The default of 2700 equals Message.SpecialMaximumProcessingTime; a command that must
+        /// finish faster has to override this value.
+        /// </summary>
+        public virtual int MaximumProcessingTime => 2700;
+
+        public abstract bool IsSessionRequired { get; }
+
+        public abstract bool IsSessionClosedAfterExecution { get; }
+    }
+}

@@ -155,7 +155,7 @@ namespace SafetyTool.BaseUnits
             ulong reducedValue = (expectedValue * internalQuantification.Numerator / internalQuantification.Denominator);
             // Adding Numerator - 1 before dividing rounds up instead of truncating; a Numerator of
             // zero would divide by zero.
-            ulong result = ((reducedValue * internalQuantification.Denominator + (internalQuantification.Numerator - 1)) / internalQuantification.Numerator);
+            ulong result = ((reducedValue * internalQuantification.Denominator + (internalQuantification.Numerator - 1u)) / internalQuantification.Numerator);
             return result == actualValue;
         }
 

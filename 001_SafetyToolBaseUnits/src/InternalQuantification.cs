@@ -9,7 +9,7 @@ namespace SafetyTool.BaseUnits
     /// </summary>
     public sealed class InternalQuantification
     {
-        public InternalQuantification(UInt16 numerator, UInt16 denominator)
+        public InternalQuantification(System.UInt16 numerator, System.UInt16 denominator)
         {
             this.Numerator = numerator;
             this.Denominator = denominator;
@@ -18,15 +18,15 @@ namespace SafetyTool.BaseUnits
         public InternalQuantification() : this(1, 1)
         { }
 
-        private UInt16 numerator;
-        public UInt16 Numerator
+        private System.UInt16 numerator;
+        public System.UInt16 Numerator
         {
             get { return this.numerator; }
             set { this.numerator = value; }
         }
 
-        private UInt16 denominator;
-        public UInt16 Denominator
+        private System.UInt16 denominator;
+        public System.UInt16 Denominator
         {
             get { return this.denominator; }
             set { this.denominator = value; }

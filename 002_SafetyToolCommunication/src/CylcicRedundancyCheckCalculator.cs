@@ -2,10 +2,14 @@ using System;
 
 namespace SafetyTool.Communication
 {
+  /// <summary>
+  /// Implements basic cyclic redundancy check methods.
+  /// </summary>
   internal abstract class CylcicRedundancyCheckCalculator : ICyclicRedundancyCheckCalculator
   {
     #region ICyclicRedundancyCheckCalculator Members
 
+    /// <inheritdoc/>
     public abstract ushort CalculateCrc(string text);
 
     /// <summary>

@@ -6,6 +6,7 @@ namespace SafetyTool.Communication
     using System.Globalization;
     using System.Text;
     using System.Text.RegularExpressions;
+    using SafetyTool.Communication.Messages;
 
     /// <summary>
     /// Represents a message that is used to communicate with a safety module.

@@ -4,6 +4,7 @@ using System.Reflection;
 using log4net;
 
 using SafetyTool.Communication;
+using SafetyTool.Communication.Messages;
 
 
 namespace SafetyTool.Communication

@@ -1,6 +1,4 @@
 using SafetyTool.BaseUnits;
-using SafetyTool.BaseUnits.BorderSwitch;
-using SafetyTool.BaseUnits.SpeedStep;
 using SafetyTool.BaseUnits.SystemOfUnits;
 using SafetyTool.CommunicationObjects;
 using SafetyTool.Parameters.ParameterStore;

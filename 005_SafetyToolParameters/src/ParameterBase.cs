@@ -61,11 +61,11 @@ namespace SafetyTool.Parameters
         /// <summary>
         /// Saves this instance of the <see cref="ParameterBase"/> class into <see cref="ParameterStore"/>.
         /// </summary>
-        public abstract ParameterStore Store();
+        public abstract ParameterStore.ParameterStore Store();
 
         /// <summary>Loads parameter value from a store.</summary>
         /// <param name="storage">Parameter store.</param>
-        public abstract void Load(ParameterStore storage);
+        public abstract void Load(ParameterStore.ParameterStore storage);
 
         /// <summary>Sets the device value.</summary>
         /// <param name="deviceValue">String that contains device presentation value.</param> 

@@ -1,4 +1,4 @@
-namespace SafetyTool.Parameters
+namespace SafetyTool.Parameters.ParameterStore
 {
     /// <summary>
     /// Represents storage for parameter object.
@@ -9,5 +9,10 @@ namespace SafetyTool.Parameters
         /// Gets or sets name of parameter containing this store.
         /// </summary>
         public string Name { get; set; }
+
+        /// <summary>
+        /// Gets or sets the device value of the parameter, as the protocol's hex text.
+        /// </summary>
+        public string DeviceValue { get; set; }
     }
 }

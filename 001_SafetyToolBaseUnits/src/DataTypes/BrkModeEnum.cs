@@ -31,6 +31,6 @@ namespace SafetyTool.BaseUnits.DataTypes
     /// DOUT21. DOUT22:42 are statically high (to generate test pulses)
     /// </summary>
     [Description("3 = statisch high zur Generierung von Testpulsen")]
-    StaticHigh = 2
+    StaticHigh = 3
   }
 }

@@ -136,6 +136,7 @@ namespace SafetyTool.BaseUnits.DataTypes
 		public int CompareTo(InputMapping other)
 		{
 			int result = IsUsed.CompareTo(other.IsUsed);
+			if (result != 0) return result;
 
 			// The seven logic inputs are compared slot by slot, and the first difference decides.
 			// The virtual input number is compared only after that. Both arrays need at least

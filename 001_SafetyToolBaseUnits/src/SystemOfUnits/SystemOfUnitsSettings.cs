@@ -508,11 +508,10 @@ namespace SafetyTool.BaseUnits.SystemOfUnits
          }
 
          // Can't support conversions from rotary -> linear.
-         if (IsLinear == systemOfUnitsSettings.IsRotative)
+         if ((IsLinear && systemOfUnitsSettings.IsRotative) || (IsRotative && systemOfUnitsSettings.IsLinear))
          {
-            // This rejects the pair unless exactly one of "this is linear" and "the argument is
-            // rotary" holds. Two setups with UserDefined position units that differ only in gear
-            // ratio give false == false and are rejected here.
+            // Only a pair with one side linear and the other rotary is rejected here. A system that
+            // is neither, such as one with a UserDefined position unit, passes on to the factors.
             return false;
          }
 

@@ -15,7 +15,7 @@ namespace SafetyTool.Communication.Commands
         }
 
         /// <inheritdoc />
-        public override CmdEnum Value => CmdEnum.Ack;
+        public override CmdEnum Value => CmdEnum.AcknowledgeError;
 
         /// <inheritdoc />
         public override bool IsSessionRequired => false;

@@ -15,7 +15,7 @@ namespace SafetyTool.Communication.Commands
         }
 
         /// <inheritdoc />
-        public override CmdEnum Value => CmdEnum.Load;
+        public override CmdEnum Value => CmdEnum.LoadParameters;
 
         /// <inheritdoc />
         public override bool IsSessionRequired => true;

@@ -15,7 +15,7 @@ namespace SafetyTool.Communication.Commands
         }
 
         /// <inheritdoc />
-        public override CmdEnum Value => CmdEnum.Save;
+        public override CmdEnum Value => CmdEnum.SaveParameters;
 
         /// <inheritdoc />
         public override bool IsSessionRequired => true;

@@ -1,0 +1,17 @@
+namespace SafetyTool.Parameters
+{
+    using SafetyTool.BaseUnits;
+    using SafetyTool.CommunicationObjects;
+
+    public sealed class ParameterManagerFactory : IParameterManagerFactory
+    {
+        /// <summary>
+        /// Each call builds a new manager with one parameter per communication object, all at their
+        /// defaults.
+        /// </summary>
+        public IParameterManager CreateParameterManager(IBaseUnitManager baseUnitManager, ICommunicationObjectManager communicationObjectManager)
+        {
+            return new ParameterManager(baseUnitManager, communicationObjectManager);
+        }
+    }
+}

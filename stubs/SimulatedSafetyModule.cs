@@ -305,7 +305,7 @@ namespace SafetyTool.Stubs
                     }
 
                     string[] account = data.Split(':');
-                    if (account.Length != 2 || account[0] != this.user.PadRight(8).Substring(0, 8))
+                    if (account.Length != 2 || account[0] != ToField(this.user))
                     {
                         return "E0016";
                     }
@@ -490,8 +490,16 @@ namespace SafetyTool.Stubs
         {
             string[] account = data.Split(':');
             return account.Length == 2
-                && account[0] == this.user.PadRight(8).Substring(0, 8)
-                && DecodePassword(account[1]) == this.password.PadRight(8).Substring(0, 8);
+                && account[0] == ToField(this.user)
+                && DecodePassword(account[1]) == ToField(this.password);
+        }
+
+        /// <summary>
+        /// User and password travel as fields of eight characters, cut or padded with spaces.
+        /// </summary>
+        private static string ToField(string text)
+        {
+            return text.PadRight(8).Substring(0, 8);
         }
 
         private static string DecodePassword(string hex)

@@ -417,7 +417,13 @@ namespace SafetyTool.Stubs
                 return write[0] + ":E0011";
             }
 
-            deviceObject.Value = write[1];
+            // The device keeps the value on the object's internal quantification grid, as
+            // BaseUnit.AreEqual describes: dropped onto the coarser grid and mapped back, rounding
+            // up, negative values away from zero. The answer echoes the written text.
+            InternalQuantification grid = deviceObject.CommunicationObject.InternalQuantification;
+            decimal onGrid = decimal.Truncate((decimal.Truncate(value * grid.Numerator / grid.Denominator) * grid.Denominator + Math.Sign(value) * (grid.Numerator - 1)) / grid.Numerator);
+            ulong bits = (onGrid < 0) ? unchecked((ulong)(long)onGrid) : (ulong)onGrid;
+            deviceObject.Value = bits.ToString("X16", CultureInfo.InvariantCulture).Substring(16 - write[1].Length);
             deviceObject.IsDirty = deviceObject.CommunicationObject.IsParameter;
             return write[0] + ":" + write[1];
         }

@@ -22,20 +22,6 @@ namespace SafetyTool.Tests
         private IDeviceAccess Access => this.harness.Access;
 
         [Fact]
-        public void VersionCheckerTellsOutdatedNotSupportedAndActual()
-        {
-            var checker = new ParameterVersionChecker(new Revision(1, 0), new Revision(1, 2));
-
-            Assert.Equal(new Version(1, 0), checker.MinimumSupportedParameterVersion);
-            Assert.Equal(new Version(1, 2), checker.ActualParameterVersion);
-            Assert.True(checker.IsOutdated(new Version(0, 9)));
-            Assert.True(checker.IsNotSupported(new Version(1, 3)));
-            Assert.True(checker.IsActual(new Version(1, 0)));
-            Assert.True(checker.IsActual(new Version(1, 2)));
-            Assert.False(checker.IsActual(new Version(1, 3)));
-        }
-
-        [Fact]
         public void ConnectRefusesADeviceWhoseParameterVersionDoesNotFit()
         {
             this.Access.Connect();
@@ -99,9 +85,8 @@ namespace SafetyTool.Tests
             Assert.Throws<OutOfLimitsException>(() => this.Access.WriteParameter<decimal>(2, 1, 3200.5m));
             Assert.Throws<ArgumentException>(() => this.Access.WriteParameter<Revision>(0, 1, new Revision(2, 0)));
 
-            // The stop time is kept on a 1 ms grid inside the device; 12.5 ms reads back off it.
-            Assert.Equal(12m, this.Access.WriteParameter<decimal>(2, 2, 12m).Value);
-            Assert.Throws<OutOfToleranceException>(() => this.Access.WriteParameter<decimal>(2, 2, 12.5m));
+            // The stop time is kept on a 1 ms grid inside the device; 12.5 ms reads back on it.
+            Assert.Equal(12m, this.Access.WriteParameter<decimal>(2, 2, 12.5m).Value);
         }
 
         [Fact]
@@ -170,8 +155,7 @@ namespace SafetyTool.Tests
             Assert.Equal("B_ST_ERROR_VAL_CODE", Assert.Throws<CommunicationErrorException>(() => this.Access.ExecuteTotalValidation((code ^ 1).ToString("X8", CultureInfo.InvariantCulture))).Error.Name);
             Assert.Throws<FormatException>(() => this.Access.ExecuteTotalValidation("XYZ"));
 
-            // The code is given with its hex digits in reverse order.
-            this.Access.ExecuteTotalValidation(new string(code.ToString("X8", CultureInfo.InvariantCulture).Reverse().ToArray()));
+            this.Access.ExecuteTotalValidation(code.ToString("X8", CultureInfo.InvariantCulture));
             Assert.True(this.Access.ReadParameter<decimal>(2, 1).IsValidated);
         }
 

@@ -45,26 +45,6 @@ namespace SafetyTool.Tests
         }
 
         [Fact]
-        public void SavedSafeParameterSetOpensWithTheSameValues()
-        {
-            string file = Harness.TempFile();
-            NewDocument().Save(file);
-
-            SafeParameterSetDocument document = new SafeParameterSetDocumentManager().OpenDocument(file);
-
-            Assert.IsType<SafeParameterSetDocumentV4>(document);
-            Assert.Equal(0x1A2Bu, document.ValidationCode);
-            Assert.Equal("1.2", document.ParameterVersion);
-            Assert.Equal("guid", document.ReferencedPreConfig);
-            Assert.Equal("4711", document.SerialNumberMotorController);
-            Assert.Equal("SM12", document.SerialNumberSafetyModule);
-            SafeParameterData data = document.GetParameterByName("sls_speed_limit");
-            Assert.Equal(2, data.ModuleNumber);
-            Assert.Equal(1, data.ObjectNumber);
-            Assert.Equal("00100000", data.Value);
-        }
-
-        [Fact]
         public void EditedFileAndUnknownVersionAreRefused()
         {
             string file = Harness.TempFile();

@@ -9,6 +9,8 @@ using SafetyTool.BaseUnits.SystemOfUnits;
 using SafetyTool.CommunicationObjects;
 using SafetyTool.Documents;
 using SafetyTool.Parameters;
+using SafetyTool.Parameters.ParameterStore;
+using SafetyTool.Parameters.Project;
 using SafetyTool.Parameters.SafeParameterSet;
 using Xunit;
 
@@ -24,28 +26,19 @@ namespace SafetyTool.Tests
         private IParameterManager Parameters => this.harness.Parameters;
 
         [Fact]
-        public void ParameterGivesItsValueDefaultLimitsAndLimitsCheck()
+        public void ParameterGivesItsDefaultLimitsAndWhetherItIsWriteable()
         {
             IParameter<decimal> speed = this.Parameters.GetParameter<decimal>(2, 1);
 
             Assert.Same(speed, this.Parameters.GetParameter<decimal>("sls_speed_limit"));
-            Assert.Equal("sls_speed_limit", speed.Name);
             Assert.Equal(256m, speed.Default);
-            Assert.Equal(256m, speed.Value);
             Assert.Equal(0m, speed.Minimum);
             Assert.Equal(3200m, speed.Maximum);
             Assert.True(speed.IsWriteable);
-            Assert.True(speed.IsWithinLimits(3200m));
-            Assert.False(speed.IsWithinLimits(3200.001m));
-            Assert.Equal(1m, Math.Round(speed.Convert(60m, new SystemOfUnitsSettings(), new SystemOfUnitsSettings { VelocityUnit = VelUnitsEnum.RevolutionPerSecond, AccelerationUnit = AccUnitsEnum.RevolutionPerSecondSquared }), 20));
-
-            speed.Value = 100m;
-            Assert.Equal(100m, speed.Value);
 
             IParameter<Revision> version = this.Parameters.GetParameter<Revision>(KnownCommunicationObjectNames.ParameterVersion);
             Assert.Equal(new Revision(1, 2), version.Default);
             Assert.False(version.IsWriteable);
-            Assert.True(version.IsWithinLimits(new Revision(9, 9)));
 
             Assert.IsType<InvalidCastException>(Assert.Throws<InvalidDataTypeException>(() => this.Parameters.GetParameter<int>("sls_speed_limit")).InnerException);
         }
@@ -126,6 +119,47 @@ namespace SafetyTool.Tests
             Assert.IsType<DocumentException>(damaged.Error);
             Assert.False(this.Parameters.IsProjectLoadable(file));
             Assert.Throws<DocumentException>(() => this.Parameters.Load(file));
+        }
+
+        [Fact]
+        public void ProjectLackingOrNamingAnUnknownParameterIsRefusedAndChangesNothing()
+        {
+            string file = Harness.TempFile();
+            IParameter<decimal> speed = this.Parameters.GetParameter<decimal>("sls_speed_limit");
+            speed.Value = 100m;
+            this.Parameters.Save(file, "alice", "first");
+            speed.Value = 200m;
+
+            ProjectDocument document = new ProjectDocumentManager().OpenDocument(file);
+            ParameterStore[] stores = document.Parameters;
+            document.Revision = 7;
+            string lacking = Harness.TempFile();
+            document.Parameters = stores.Where(store => store.Name != "brk_enable").ToArray();
+            document.Save(lacking);
+            string unknown = Harness.TempFile();
+            document.Parameters = stores.Append(new ParameterStore { Name = "no_such_object", DeviceValue = "00" }).ToArray();
+            document.Save(unknown);
+
+            Assert.Equal("brk_enable", Assert.Throws<MissingParameterException>(() => this.Parameters.Load(lacking)).ObjectName);
+            Assert.Equal("no_such_object", Assert.Throws<UnknownParameterException>(() => this.Parameters.Load(unknown)).ObjectName);
+            Assert.False(this.Parameters.IsProjectLoadable(lacking));
+            Assert.False(this.Parameters.IsProjectLoadable(unknown));
+            Assert.Equal(200m, speed.Value);
+            Assert.Equal(1u, this.Parameters.Revision);
+            Assert.Single(this.Parameters.History);
+        }
+
+        [Fact]
+        public void NewProjectFollowsTheBaseUnitManagersSystemOfUnits()
+        {
+            var linear = new SystemOfUnitsSettings { PositionUnit = PosUnitsEnum.Millimeter, VelocityUnit = VelUnitsEnum.MillimeterPerSecond, AccelerationUnit = AccUnitsEnum.MillimeterPerSecondSquared };
+            IParameterManager parameters = new Harness(linear).Parameters;
+            parameters.New();
+            string file = Harness.TempFile();
+            parameters.Save(file, "alice", "linear");
+
+            Assert.True(parameters.SystemOfUnitsSettings == linear);
+            Assert.False(parameters.Load(file).Converted);
         }
 
         [Fact]

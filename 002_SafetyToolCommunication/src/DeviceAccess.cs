@@ -535,19 +535,15 @@ namespace SafetyTool.Communication {
         /// <param name="validationCode">The validation code.</param>
         public void ExecuteTotalValidation(string validationCode) {
             uint validationCodeBase;
-            // The hex string is reversed character by character before parsing. For example "21"
-            // is parsed as 0x12, which is 18.
-            char[] charArray = validationCode.ToCharArray();
-            Array.Reverse(charArray);
 
             try {
-                // Convert.ToUInt32 with base 16 also accepts a "0x" prefix, but after the reversal
-                // the prefix would have to come at the end of the input.
-                validationCodeBase = Convert.ToUInt32(new string(charArray), 16);
+                // Convert.ToUInt32 with base 16 also accepts a "0x" prefix, and gives 0 for a null
+                // code.
+                validationCodeBase = Convert.ToUInt32(validationCode, 16);
             }
             catch (Exception ex) {
                 // Only parse errors are wrapped in a FormatException; other exceptions are
-                // rethrown unchanged. A null code throws on ToCharArray before this point.
+                // rethrown unchanged.
                 if (ex is FormatException || ex is OverflowException) {
                     throw new FormatException("The given validationcode doesn't meet the specifications. Check hex format and uint data type.", ex);
                 }

@@ -94,9 +94,17 @@ namespace SafetyTool.Parameters
         {
             try
             {
-                return this.GetSystemOfUnitsSettingsOfProjectFile(filename).AreParametersConvertible(this.baseUnitManager.SystemOfUnitsSettings);
+                return this.GetSystemOfUnitsSettingsOfProject(this.OpenProject(filename)).AreParametersConvertible(this.baseUnitManager.SystemOfUnitsSettings);
             }
             catch (DocumentException)
+            {
+                return false;
+            }
+            catch (UnknownParameterException)
+            {
+                return false;
+            }
+            catch (MissingParameterException)
             {
                 return false;
             }
@@ -105,20 +113,15 @@ namespace SafetyTool.Parameters
         /// <summary>
         /// Device values are the drive's own values, so they are taken as the file holds them. When
         /// the file's system of units differs from the base unit manager's, the unit parameters take
-        /// the base unit manager's system.
+        /// the base unit manager's system. A file that lacks a parameter or names an unknown one is
+        /// refused before anything changes.
         /// </summary>
         public LoadResult Load(string filename)
         {
-            ProjectDocument document = new ProjectDocumentManager().OpenDocument(filename);
+            ProjectDocument document = this.OpenProject(filename);
             foreach (ParameterStore.ParameterStore store in document.Parameters)
             {
-                ParameterBase parameter;
-                if (!this.parametersByName.TryGetValue(store.Name, out parameter))
-                {
-                    throw new UnknownParameterException(store.Name);
-                }
-
-                parameter.Load(store);
+                this.parametersByName[store.Name].Load(store);
             }
 
             this.Revision = document.Revision;
@@ -159,12 +162,18 @@ namespace SafetyTool.Parameters
             this.History = document.History;
         }
 
+        /// <summary>
+        /// Resets the parameters to their defaults, with the unit parameters in the base unit
+        /// manager's system, as <see cref="Load"/> leaves them.
+        /// </summary>
         public void New()
         {
             foreach (ParameterBase parameter in this.parameters)
             {
                 parameter.Reset();
             }
+
+            this.SetSystemOfUnitsSettings(this.baseUnitManager.SystemOfUnitsSettings);
 
             this.Revision = 0;
             this.History = new Checkpoint[0];
@@ -202,17 +211,7 @@ namespace SafetyTool.Parameters
 
         public SystemOfUnitsSettings GetSystemOfUnitsSettingsOfProjectFile(string filename)
         {
-            ProjectDocument document = new ProjectDocumentManager().OpenDocument(filename);
-            return this.CreateSystemOfUnitsSettings(name =>
-            {
-                ParameterStore.ParameterStore store = Array.Find(document.Parameters, candidate => candidate.Name == name);
-                if (store == null)
-                {
-                    throw new MissingParameterException(name);
-                }
-
-                return store.DeviceValue;
-            });
+            return this.GetSystemOfUnitsSettingsOfProject(new ProjectDocumentManager().OpenDocument(filename));
         }
 
         public SystemOfUnitsSettings GetSystemOfUnitsSettingsOfSafeParameterSetFile(string filename)
@@ -273,6 +272,49 @@ namespace SafetyTool.Parameters
 
             Type parameterType = typeof(Parameter<,>).MakeGenericType(baseUnitType.GetGenericArguments());
             return (ParameterBase)Activator.CreateInstance(parameterType, new object[] { communicationObject, baseUnit });
+        }
+
+        /// <summary>
+        /// Opens a project file and checks that it holds every parameter of the manager and no other.
+        /// </summary>
+        private ProjectDocument OpenProject(string filename)
+        {
+            ProjectDocument document = new ProjectDocumentManager().OpenDocument(filename);
+            document.Parameters = document.Parameters ?? new ParameterStore.ParameterStore[0];
+            foreach (ParameterStore.ParameterStore store in document.Parameters)
+            {
+                if (!this.parametersByName.ContainsKey(store.Name))
+                {
+                    throw new UnknownParameterException(store.Name);
+                }
+            }
+
+            foreach (ParameterBase parameter in this.parameters)
+            {
+                if (!Array.Exists(document.Parameters, store => store.Name == parameter.Name))
+                {
+                    throw new MissingParameterException(parameter.Name);
+                }
+            }
+
+            return document;
+        }
+
+        /// <summary>
+        /// Builds the system of units that the unit parameters of a project give.
+        /// </summary>
+        private SystemOfUnitsSettings GetSystemOfUnitsSettingsOfProject(ProjectDocument document)
+        {
+            return this.CreateSystemOfUnitsSettings(name =>
+            {
+                ParameterStore.ParameterStore store = Array.Find(document.Parameters, candidate => candidate.Name == name);
+                if (store == null)
+                {
+                    throw new MissingParameterException(name);
+                }
+
+                return store.DeviceValue;
+            });
         }
 
         /// <summary>

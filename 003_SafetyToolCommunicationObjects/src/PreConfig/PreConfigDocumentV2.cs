@@ -1,6 +1,6 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Security.Cryptography.Xml;
 using System.Xml;
 using SafetyTool.CommunicationObjects.BaseParameter;
 
@@ -11,11 +11,6 @@ namespace SafetyTool.CommunicationObjects.PreConfig
     /// </summary>
     internal sealed class PreConfigDocumentV2 : PreConfigDocument
     {
-        /// <summary>
-        /// The opened file without its signature, written back by <see cref="Save()"/>.
-        /// </summary>
-        private XmlDocument openedDocument;
-
         protected override string XmlSchema
         {
             get
@@ -48,15 +43,11 @@ namespace SafetyTool.CommunicationObjects.PreConfig
             }
 
             this.BaseCommunicationObjects = baseCommunicationObjects.ToArray();
-
-            this.openedDocument = (XmlDocument)xmlDocument.Clone();
-            XmlNode signature = this.openedDocument.DocumentElement["Signature", SignedXml.XmlDsigNamespaceUrl];
-            this.openedDocument.DocumentElement.RemoveChild(signature);
         }
 
         protected override XmlDocument Save()
         {
-            return (XmlDocument)this.openedDocument.Clone();
+            throw new NotSupportedException();
         }
     }
 }

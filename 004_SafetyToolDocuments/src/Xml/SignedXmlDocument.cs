@@ -42,8 +42,8 @@ namespace SafetyTool.Documents.Xml
 
       XmlDocument xmlDocument = this.Save();
 
-      // The key travels in the signature's KeyInfo, so the signature proves that the content is
-      // unchanged since it was saved.
+      // The key travels in the signature's KeyInfo, so the signature shows edits made without
+      // signing again, and no more.
       using (RSA key = RSA.Create())
       {
         var signedXml = new SignedXml(xmlDocument) { SigningKey = key };

@@ -7,7 +7,7 @@ namespace SafetyTool.Parameters
     {
         /// <summary>
         /// Each call builds a new manager with one parameter per communication object, all at their
-        /// defaults.
+        /// defaults except the unit parameters, which take the base unit manager's system.
         /// </summary>
         public IParameterManager CreateParameterManager(IBaseUnitManager baseUnitManager, ICommunicationObjectManager communicationObjectManager)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using SafetyTool.BaseUnits;
 using SafetyTool.BaseUnits.DataTypes;
 using SafetyTool.BaseUnits.SystemOfUnits;
@@ -115,6 +116,17 @@ namespace SafetyTool.Tests
 
             Assert.False(unused == used);
             Assert.False(this.Unit<InputMapping>("ST_U_IN_MAP").AreEqual(unused, used));
+        }
+
+        [Fact]
+        public void OutputMappingBytesThatAreEqualAreFoundInASet()
+        {
+            // The same virtual outputs in another order, one of them twice.
+            var stored = PtAmapExtS.Parse("0102037F7F7F7F80");
+            var read = PtAmapExtS.Parse("03020101027F7F80");
+
+            Assert.True(stored == read);
+            Assert.Contains(read, new HashSet<PtAmapExtS> { stored });
         }
 
         [Fact]

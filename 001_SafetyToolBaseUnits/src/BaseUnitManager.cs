@@ -48,7 +48,7 @@ namespace SafetyTool.BaseUnits
             this.RegisterBaseUnit(new PtMaskSInputMappingBaseUnit(18, "ST_U_IN_MAP", 1m, 1m));
             this.RegisterBaseUnit(new PtAmapExtSOutputMappingBaseUnit(19, "ST_U_OUT_MAP", 1m, 1m));
             // Device counts of 100 ns, shown in milliseconds: 10000 counts make 1 ms.
-            this.RegisterBaseUnit(new BaseUnits.UInt32.UInt32DecimalBaseUnit(20, "ST_U_TIME", (decimal)Math.Pow(10, -7), (decimal)Math.Pow(10, 4)));
+            this.RegisterBaseUnit(new BaseUnits.UInt32.UInt32DecimalBaseUnit(20, "ST_U_TIME", (decimal)Math.Pow(10, -4), (decimal)Math.Pow(10, 4)));
             this.RegisterBaseUnit(new Int32DecimalBaseUnit(21, "ST_U_VOLT", 1m / (decimal)Math.Pow(2, 16), (decimal)Math.Pow(2, 16)));
             // The speed, acceleration and position units multiply their fixed-point scale by the
             // factor of the chosen measurement system, so a manager only suits the settings it was

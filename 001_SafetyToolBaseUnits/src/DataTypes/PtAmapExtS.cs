@@ -91,7 +91,16 @@ namespace SafetyTool.BaseUnits.DataTypes
 
 		public override int GetHashCode()
 		{
-			return NumberOfLogicOutput.GetHashCode() ^ Convert.ToBase64String(NumberOfVirtualOutputs).GetHashCode();
+			// Like ==, the hash takes the virtual outputs as a set, so order, duplicates and 127
+			// entries leave it unchanged.
+			int s = NumberOfLogicOutput.GetHashCode();
+
+			foreach (byte vOut in new HashSet<byte>(NumberOfVirtualOutputs))
+			{
+				if (vOut != UNUSEDVOUT) s += vOut.GetHashCode() << 8;
+			}
+
+			return s;
 		}
 
 

@@ -46,10 +46,9 @@ namespace SafetyTool.BaseUnits.UInt16
     /// <exception cref="System.OverflowException"><paramref name="displayValue"/> is too large.</exception>
     public override ushort ConvertDisplayToDeviceValue(uint displayValue)
     {
-      // The decimal-to-ushort cast truncates toward zero, so 3 × 0.5 = 1.5 gives 1. This differs
-      // from the rounding used in the opposite direction, so a round trip need not return the
-      // original value. A product above 65535 throws OverflowException.
-      return (ushort)((decimal)displayValue * DeviceToDisplayValueFactor);
+      // Convert.ToUInt16 rounds half to even, as the opposite direction does, so a product just
+      // below a whole number gives that number. A product above 65535 throws OverflowException.
+      return Convert.ToUInt16((decimal)displayValue * DeviceToDisplayValueFactor);
     }
 
     /// <summary>

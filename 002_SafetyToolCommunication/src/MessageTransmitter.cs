@@ -222,11 +222,12 @@ namespace SafetyTool.Communication
    /// <param name="attempts">The attempts.</param>
    private void RaiseRetryTransmission( Exception exception, string error, int attempts )
    {
-     // The field is read twice, so a handler removed on another thread between the check and the
-     // call could leave it null.
-     if (this.retryTransmission != null)
+     // The field is read once, so a handler removed on another thread after the check cannot
+     // leave it null.
+     RetryTransmissionEventHandler handler = this.retryTransmission;
+     if (handler != null)
      {
-       this.retryTransmission( new RetryTransmissionEventArgs( exception, error, MessageTransmitter.Retries, attempts ) );
+       handler( new RetryTransmissionEventArgs( exception, error, MessageTransmitter.Retries, attempts ) );
      }
    }
 

@@ -1,5 +1,5 @@
 // Stand-in for the safety module of the servo drive. There is no device on these machines, so this
-// plain simulation answers the serial protocol that the message classes of 002 speak, from its own
+// plain simulation answers the serial protocol that the message classes speak, from its own
 // state. It is not the module's firmware: its objects, defaults and limits come from the library's
 // own communication objects and parameters, handed in by the caller.
 namespace SafetyTool.Stubs

@@ -6,7 +6,7 @@ namespace SafetyTool.Communication
 	/// <summary>
 	/// Calculates the crc of a communication message.
 	/// </summary>
-	internal sealed class RequestCrcCalculator : CylcicRedundancyCheckCalculator
+	internal sealed class RequestCrcCalculator : CyclicRedundancyCheckCalculator
 	{
 		/// <completionlist cref="RequestCrcCalculator"/>
 		public override ushort CalculateCrc(string text)

@@ -6,7 +6,7 @@ namespace SafetyTool.Communication
     /// <summary>
     /// Calculate CRC sum over a given text for a response transmission.
     /// </summary>
-    internal sealed class ResponseCrcChecker : CylcicRedundancyCheckCalculator
+    internal sealed class ResponseCrcChecker : CyclicRedundancyCheckCalculator
     {
         /// <completionlist cref="ResponseCrcChecker"/>
         public override ushort CalculateCrc(string text)

@@ -5,7 +5,7 @@ namespace SafetyTool.Communication
   /// <summary>
   /// Implements basic cyclic redundancy check methods.
   /// </summary>
-  internal abstract class CylcicRedundancyCheckCalculator : ICyclicRedundancyCheckCalculator
+  internal abstract class CyclicRedundancyCheckCalculator : ICyclicRedundancyCheckCalculator
   {
     #region ICyclicRedundancyCheckCalculator Members
 

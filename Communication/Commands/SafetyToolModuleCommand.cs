@@ -14,10 +14,10 @@ namespace SafetyTool.Communication.Commands
         public abstract CmdEnum Value { get; }
 
         /// <summary>
-        /// The default of 2700 equals Message.SpecialMaximumProcessingTime; a command that must
-        /// finish faster has to override this value.
+        /// The default is Message.SpecialMaximumProcessingTime, 2700 ms; a command that must finish
+        /// faster has to override this value.
         /// </summary>
-        public virtual int MaximumProcessingTime => 2700;
+        public virtual int MaximumProcessingTime => Message.SpecialMaximumProcessingTime;
 
         public abstract bool IsSessionRequired { get; }
 

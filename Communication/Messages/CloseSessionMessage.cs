@@ -51,7 +51,7 @@ namespace SafetyTool.Communication.Messages
       {
         // This limit is in milliseconds and is passed to the connection as the time allowed for a
         // reply.
-        return 250;
+        return StandardMaximumProcessingTime;
       }
     }
 

@@ -103,7 +103,7 @@ namespace SafetyTool.Communication.Messages
         {
             get
             {
-                return 250;
+                return StandardMaximumProcessingTime;
             }
         }
 

@@ -110,7 +110,7 @@ namespace SafetyTool.Communication.Messages
         {
             get
             {
-                return 250;
+                return StandardMaximumProcessingTime;
             }
         }
 

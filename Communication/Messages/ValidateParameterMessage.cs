@@ -99,7 +99,7 @@ namespace SafetyTool.Communication.Messages
             {
                 // This uses the same fixed limit as read and write, because validating needs no
                 // long processing on the safety CPU.
-                return 250;
+                return StandardMaximumProcessingTime;
             }
         }
 

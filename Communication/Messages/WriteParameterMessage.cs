@@ -23,7 +23,7 @@ namespace SafetyTool.Communication.Messages
         /// The default is 250 ms, like the other parameter messages. It can be raised per instance
         /// for large data.
         /// </summary>
-        private int maximumProcessingTime = 250;
+        private int maximumProcessingTime = StandardMaximumProcessingTime;
 
         #endregion
 

@@ -26,11 +26,6 @@ namespace SafetyTool.Communication
    private readonly object sendLock = new object();
 
    /// <summary>
-   /// Subscriptions are changed through the compare-and-swap loops below, so concurrent add and
-   /// remove calls do not lose handlers.
-   /// </summary>
-   private RetryTransmissionEventHandler retryTransmission;
-   /// <summary>
    /// This counter is a byte and wraps from 255 to 0 without an exception.
    /// </summary>
    private byte packageCounter;
@@ -49,31 +44,7 @@ namespace SafetyTool.Communication
    /// <summary>
    /// Raised when a message transmission is going to be retried.
    /// </summary>
-   public event RetryTransmissionEventHandler RetryTransmission
-   {
-     add
-     {
-       RetryTransmissionEventHandler d;
-       RetryTransmissionEventHandler temp;
-       do
-       {
-         temp = this.retryTransmission;
-         d = (RetryTransmissionEventHandler)Delegate.Combine( temp, value );
-       }
-       while (System.Threading.Interlocked.CompareExchange( ref this.retryTransmission, d, temp ) != temp);
-     }
-     remove
-     {
-       RetryTransmissionEventHandler d;
-       RetryTransmissionEventHandler temp;
-       do
-       {
-         temp = this.retryTransmission;
-         d = (RetryTransmissionEventHandler)Delegate.Remove( temp, value );
-       }
-       while (System.Threading.Interlocked.CompareExchange( ref this.retryTransmission, d, temp ) != temp);
-     }
-   }
+   public event RetryTransmissionEventHandler RetryTransmission;
 
    /// <summary>
    /// Gets or sets the package counter.
@@ -222,9 +193,9 @@ namespace SafetyTool.Communication
    /// <param name="attempts">The attempts.</param>
    private void RaiseRetryTransmission( Exception exception, string error, int attempts )
    {
-     // The field is read once, so a handler removed on another thread after the check cannot
+     // The event is read once, so a handler removed on another thread after the check cannot
      // leave it null.
-     RetryTransmissionEventHandler handler = this.retryTransmission;
+     RetryTransmissionEventHandler handler = this.RetryTransmission;
      if (handler != null)
      {
        handler( new RetryTransmissionEventArgs( exception, error, MessageTransmitter.Retries, attempts ) );

@@ -661,13 +661,11 @@ namespace SafetyTool.Communication {
         }
 
         private IParameter<T> GetParameter<T>(byte moduleNumber, byte objectNumber) where T : struct {
-            IParameter<T> parameter = this.parameterManager.GetParameter<T>(moduleNumber, objectNumber);
-            return parameter;
+            return this.parameterManager.GetParameter<T>(moduleNumber, objectNumber);
         }
 
         private ICommunicationObject GetCommunicationObject(byte moduleNumber, byte objectNumber) {
-            ICommunicationObject communicationObject = this.communicationObjectManager.GetCommunicationObjectById(moduleNumber, objectNumber);
-            return communicationObject;
+            return this.communicationObjectManager.GetCommunicationObjectById(moduleNumber, objectNumber);
         }
 
         private BaseCommunicationObject<T> GetBaseCommunicationObject<T>(byte componentNumber, ushort objectNumber) where T : struct {

@@ -54,7 +54,7 @@ namespace SafetyTool.BaseUnits.DataTypes
 					}
 					else
 					{
-						mapping[i].Number = (byte)0;
+						mapping[i].Number = 0;
 						mapping[i].IsInverted = false;
 					}
 				}
@@ -62,11 +62,11 @@ namespace SafetyTool.BaseUnits.DataTypes
 			else
 			{
 				// The slots stay unused because IsUsed defaults to false.
-				NumberOfVirtualInput = (byte)0;
+				NumberOfVirtualInput = 0;
 
 				for (int i = 0; i < 7; i++)
 				{
-					mapping[i].Number = (byte)0;
+					mapping[i].Number = 0;
 					mapping[i].IsInverted = false;
 				}
 			}
@@ -177,7 +177,7 @@ namespace SafetyTool.BaseUnits.DataTypes
 					else
 					{
 						// 0xFF reads back as unused because only the low seven bits are checked.
-						logicInputs[i] = (byte)0xFF;
+						logicInputs[i] = 0xFF;
 					}
 				}
 

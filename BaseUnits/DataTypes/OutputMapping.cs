@@ -47,7 +47,7 @@ namespace SafetyTool.BaseUnits.DataTypes
                 }
                 else
                 {
-                    virtualOutputs[i].Number = (byte)0;
+                    virtualOutputs[i].Number = 0;
                     virtualOutputs[i].IsInverted = false;
                 }
             }
@@ -161,7 +161,7 @@ namespace SafetyTool.BaseUnits.DataTypes
                     {
                         // 0x7F is the unused marker that PtAmapExtS and AreVirtualOutputsUsed look
                         // for.
-                        virtualOut[i] = (byte)0x7F;
+                        virtualOut[i] = 0x7F;
                     }
                 }
                 // The logic byte carries only the inversion flag, 0x80 or 0x00, matching the exact

@@ -18,7 +18,7 @@ namespace SafetyTool.BaseUnits.Int32
 
         public override decimal ConvertDeviceToDisplayValue(int deviceValue)
         {
-            return (decimal)deviceValue / DeviceToDisplayValueFactor;
+            return deviceValue / DeviceToDisplayValueFactor;
         }
 
         public override int ConvertDisplayToDeviceValue(decimal displayValue)

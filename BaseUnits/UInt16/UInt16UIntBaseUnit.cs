@@ -48,7 +48,7 @@ namespace SafetyTool.BaseUnits.UInt16
     {
       // Convert.ToUInt16 rounds half to even, as the opposite direction does, so a product just
       // below a whole number gives that number. A product above 65535 throws OverflowException.
-      return Convert.ToUInt16((decimal)displayValue * DeviceToDisplayValueFactor);
+      return Convert.ToUInt16(displayValue * DeviceToDisplayValueFactor);
     }
 
     /// <summary>

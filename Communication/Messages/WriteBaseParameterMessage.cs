@@ -37,13 +37,7 @@ namespace SafetyTool.Communication.Messages
         {
             // Component is written in decimal and object as 4 hex digits: component 3, object 26,
             // value "100" gives "OW:3:001A:100".
-            return string.Format(CultureInfo.InvariantCulture, "{0}:{1}:{2:X4}:{3}", new object[]
-            {
-                this.Command,
-                this.ComponentNumber,
-                this.ObjectNumber,
-                this.Value
-            });
+            return string.Format(CultureInfo.InvariantCulture, "{0}:{1}:{2:X4}:{3}", this.Command, this.ComponentNumber, this.ObjectNumber, this.Value);
         }
 
         public void ParseResponse(string message)
@@ -55,7 +49,7 @@ namespace SafetyTool.Communication.Messages
 
             // Only "OK!" counts as success and leaves ContainsError false; any other text must
             // match the error pattern or a MessageFormatException is thrown.
-            if (!(message == "OK!"))
+            if (message != "OK!")
             {
                 Match match = errorRegex.Match(message);
                 if (match.Success)
@@ -67,10 +61,7 @@ namespace SafetyTool.Communication.Messages
                     return;
                 }
 
-                throw new MessageFormatException(string.Format(CultureInfo.CurrentCulture, @"The format of the received message '{0} is invalid.", new object[]
-                {
-                    message
-                }));
+                throw new MessageFormatException(string.Format(CultureInfo.CurrentCulture, @"The format of the received message '{0} is invalid.", message));
             }
         }
     }

@@ -8,7 +8,7 @@ using Xunit;
 namespace SafetyTool.Tests
 {
     /// <summary>
-    /// 001 base units: jobs 1 to 4.
+    /// Base units: units, conversions, limits and the system of units.
     /// </summary>
     public class BaseUnitsTests
     {

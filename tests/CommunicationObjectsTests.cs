@@ -8,7 +8,7 @@ using Xunit;
 namespace SafetyTool.Tests
 {
     /// <summary>
-    /// 003 communication objects: job 14, from the preconfig shipped with the library.
+    /// Communication objects, from the preconfig shipped with the library.
     /// </summary>
     public class CommunicationObjectsTests
     {

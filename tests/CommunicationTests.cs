@@ -13,7 +13,7 @@ using Xunit;
 namespace SafetyTool.Tests
 {
     /// <summary>
-    /// 002 communication: jobs 5 to 13, through DeviceAccessFactory and the device stand-in.
+    /// Communication, through DeviceAccessFactory and the device stand-in.
     /// </summary>
     public class CommunicationTests
     {

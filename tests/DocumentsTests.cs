@@ -8,7 +8,7 @@ using Xunit;
 namespace SafetyTool.Tests
 {
     /// <summary>
-    /// 004 documents: jobs 15 and 16, through the safe parameter set format of 005.
+    /// Documents, through the safe parameter set format of the parameters.
     /// </summary>
     public class DocumentsTests
     {

@@ -17,7 +17,7 @@ using Xunit;
 namespace SafetyTool.Tests
 {
     /// <summary>
-    /// 005 parameters: jobs 17 to 21, through the real factories.
+    /// Parameters, through the real factories.
     /// </summary>
     public class ParametersTests
     {

@@ -560,8 +560,11 @@ namespace SafetyTool.Communication {
 
         [SuppressMessage("Microsoft.Design", "CA1030:UseEventsWhereAppropriate", Justification = "Event source logic is separated in MessageTransmitter.")]
         private void OnRetryTransmission(RetryTransmissionEventArgs args) {
-            if (this.RetryTransmission != null) {
-                this.RetryTransmission(args);
+            // The event is read once, as in MessageTransmitter, so a handler removed on another
+            // thread after the check cannot leave it null.
+            RetryTransmissionEventHandler handler = this.RetryTransmission;
+            if (handler != null) {
+                handler(args);
             }
         }
 
